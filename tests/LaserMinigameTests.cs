@@ -31,7 +31,8 @@ public class LaserMinigameTests
             Assert.True(movement.enabled && !player.hitted_sync && player.transform.position.x == 0 && animator.stateName == "IdleRun");
         }
         Program.SendToAll("OnApplicationFocus", false);
-        Assert.False(players[0].clientSideCalculation);
+        players[0].GotHit(false, true);
+        Assert.True(players[0].hitted_sync && !players[0].clientSideCalculation);
     }
 
     [Fact]

@@ -62,7 +62,7 @@ public class LaserHitted : NetworkBehaviour,ChromeTabActiveChecker.ChromeTabActi
         if (!hitted_sync)
         {
 
-            if (clientSideCalculation)
+            if (clientSideCalculation || isServer)
             {
                 if (isLocalPlayer)
                 {
