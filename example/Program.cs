@@ -16,10 +16,10 @@ players[0].GotHit(false, true);
 SendToAll("Update");
 Input.keyDown = KeyCode.Tab;
 SendToAll("Update");
-System.Console.WriteLine(string.Join("\n", LeaderboardLines()));
+Debug.Log(string.Join("\n", LeaderboardLines()));
 SendToAll("OnApplicationFocus", false);
 players[1].Reset();
-System.Console.WriteLine("bob reset, hit: " + players[1].hitted_sync);
+Debug.Log("bob reset, hit: " + players[1].hitted_sync);
 
 public partial class Program
 {
