@@ -47,14 +47,14 @@ public class LaserHitted : NetworkBehaviour,ChromeTabActiveChecker.ChromeTabActi
         Reset();
     }
 
-    public void GotHit(bool a = false, bool b = false)
+    public void GotHit(bool oldValue = false, bool newValue = false)
     {
         if (!LaserMinigame.vulnerable)
         {
             return;
         }
         
-        if (!b)
+        if (!newValue)
         { 
             return; 
         }
@@ -94,9 +94,9 @@ public class LaserHitted : NetworkBehaviour,ChromeTabActiveChecker.ChromeTabActi
     }
 
     [Command]
-    private void hitUpdate(bool a)
+    private void hitUpdate(bool hit)
     {
-        hitted_sync = a;
+        hitted_sync = hit;
     }
 
     private void playAnimationInChild(string animation,bool rootMotion = false)
